@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,4 +20,13 @@ public abstract class EngineTest
     {
         for (int i = 0; i < frames; i++) Engine.Frame();
     }
+
+    /// <summary>Starts the host on a scene, then types the commands.</summary>
+    protected static void Play(string scene, params string[] commands)
+    {
+        Host.Start(scene);
+        foreach (var command in commands) Host.Command(command);
+    }
+
+    protected static int Count(string name) => Engine.Objects.Count(g => g.name == name);
 }

@@ -15,8 +15,8 @@ namespace UnityEngine
 
         public static TextWriter Output = Console.Out;
         public static bool QuitRequested;
-        public static readonly HashSet<KeyCode> Keys = new();
         public static string SceneName { get; private set; }
+        public static IEnumerable<GameObject> Objects => Active();
 
         internal static readonly List<GameObject> objects = new();
         internal static readonly HashSet<GameObject> doomed = new();
@@ -24,7 +24,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new();
         internal static readonly List<(MonoBehaviour script, string method, double due)> invokes = new();
         internal static readonly List<(string name, Action build)> scenes = new();
-        internal static HashSet<KeyCode> lastKeys = new();
+        internal static HashSet<KeyCode> keys = new(), lastKeys = new();
         internal static double time, realtime, fixedTime;
         internal static bool inFixedUpdate;
         internal static long frame;
@@ -37,7 +37,7 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); doomed.Clear(); scripts.Clear(); coroutines.Clear(); invokes.Clear(); scenes.Clear();
-            Keys.Clear(); lastKeys.Clear(); Physics2D.Reset();
+            keys.Clear(); lastKeys.Clear(); Physics2D.Reset();
             time = realtime = fixedTime = 0; frame = 0; Time.timeScale = 1;
             pendingScene = SceneName = null; QuitRequested = false;
             GUI.color = Color.white;
@@ -49,6 +49,13 @@ namespace UnityEngine
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
             return target;
+        }
+
+        /// <summary>Holds these keys from the next frame on, each pressed down afresh on that frame.</summary>
+        public static void Press(IEnumerable<KeyCode> held)
+        {
+            keys = new HashSet<KeyCode>(held);
+            lastKeys.Clear();
         }
 
         /// <summary>Adds a scene to the build list; its place in the list is its build index.</summary>
@@ -79,8 +86,8 @@ namespace UnityEngine
                 if (!m.awoken && Live(m)) { m.awoken = true; Call(m, "Awake"); }
         }
 
-        /// <summary>Runs one frame of 1/60 s.</summary>
-        public static void Frame()
+        /// <summary>Runs one frame of 1/60 s; ui, if given, runs first in the Update phase, as Unity's UI events do.</summary>
+        public static void Frame(Action ui = null)
         {
             Wake();
             foreach (var m in scripts.ToList())
@@ -98,6 +105,8 @@ namespace UnityEngine
             }
             inFixedUpdate = false;
 
+            try { ui?.Invoke(); }
+            catch (Exception e) { Print("error: " + e); }
             Broadcast("Update");
             RunCoroutines();
             foreach (var inv in invokes.Where(i => i.due <= time).ToList())
@@ -111,7 +120,7 @@ namespace UnityEngine
             Broadcast("OnGUI");
 
             DestroyDoomed();
-            lastKeys = new HashSet<KeyCode>(Keys);
+            lastKeys = new HashSet<KeyCode>(keys);
             if (pendingScene != null)
             {
                 var next = pendingScene;

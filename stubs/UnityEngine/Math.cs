@@ -106,8 +106,8 @@ namespace UnityEngine
     public static class Input
     {
         public static float GetAxis(string axisName) =>
-            axisName != "Horizontal" ? 0 : (Engine.Keys.Contains(KeyCode.RightArrow) ? 1 : 0) - (Engine.Keys.Contains(KeyCode.LeftArrow) ? 1 : 0);
-        public static bool GetKeyDown(KeyCode key) => Engine.Keys.Contains(key) && !Engine.lastKeys.Contains(key);
+            axisName != "Horizontal" ? 0 : (Engine.keys.Contains(KeyCode.RightArrow) ? 1 : 0) - (Engine.keys.Contains(KeyCode.LeftArrow) ? 1 : 0);
+        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key) && !Engine.lastKeys.Contains(key);
     }
 
     public static class Debug
