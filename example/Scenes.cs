@@ -11,7 +11,7 @@ public static class Scenes
         foreach (var (name, build) in new (string, Action)[]
         {
             ("main_menu", MainMenu), ("controls", Controls), ("credits", Credits), ("intro_movie", IntroMovie),
-            ("level_01", () => { }), ("level_boss", () => { }),
+            ("level_01", Level01), ("level_boss", () => { }),
         })
             Engine.AddScene(name, () => { Host.Buttons.Clear(); build(); });
     }
@@ -22,6 +22,23 @@ public static class Scenes
         go.transform.SetParent(parent?.transform);
         go.transform.position = new Vector3(x, y);
         return go;
+    }
+
+    const int GroundLayer = 8;
+
+    static BoxCollider2D Box(GameObject go, float width = 1, float height = 1, bool trigger = false)
+    {
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static BoxCollider2D Ground(string name, float x, float y, float width, float height, GameObject parent = null)
+    {
+        var go = Make(name, x: x, y: y, parent: parent);
+        go.layer = GroundLayer;
+        return Box(go, width, height);
     }
 
     static AudioSource Sound(string name, string tag = "Untagged") => Make(name, tag).AddComponent<AudioSource>().Set("clip", new AudioClip());
@@ -74,5 +91,120 @@ public static class Scenes
         screen.AddComponent<AudioSource>();
         screen.AddComponent<introMovie>().movie = new MovieTexture { duration = 4, audioClip = new AudioClip { length = 4 } };
         Make("skip", "SkipText");
+    }
+
+    /// <summary>The player, its state, UI and sounds, and the camera following target (the player when null).</summary>
+    static Player Player(float x, bool inBossStage, GameObject target = null)
+    {
+        var go = Make("player", "Player", x, -0.5f);
+        var player = go.AddComponent<Player>();
+        go.AddComponent<RenderEffects>();
+        go.AddComponent<Rigidbody2D>().gravityScale = 2;
+        Box(go);
+        go.AddComponent<Animator>();
+        go.AddComponent<AudioSource>();
+        go.AddComponent<SpriteRenderer>();
+        var feet = new[] { Make("foot", x: x - 0.4f, y: -1.05f, parent: go).transform, Make("foot", x: x + 0.4f, y: -1.05f, parent: go).transform };
+        player.Set("groundPoints", feet).Set("whatIsGround", (LayerMask)(1 << GroundLayer)).Set("groundRadius", 0.3f)
+            .Set("movementSpeed", 5f).Set("jumpForce", 700f).Set("timeInvulnerableAfterHit", 1f);
+        player.inBossStage = inBossStage;
+        player.countManaText = Make("mana").AddComponent<Text>();
+        Make("state", "PlayerState").AddComponent<PlayerState>();
+
+        Make("life", "IthHpBar").AddComponent<Image>();
+        Make("stars counter", "IthStars", -8, 8);
+        Make("pause sound", "PauseSound");
+        Make("particles", parent: GameObject.Find("pause sound")).AddComponent<ParticleSystem>();
+        foreach (var tag in new[] { "SFXPlayerDamaged", "SFXGameOver", "SoundLanding", "ManaItems", "BigManaItems", "EggItems" })
+            Sound(tag, tag);
+        Make("water effect", "WaterEffect").AddComponent<ParticleSystem>();
+
+        var camera = Make("camera", "MainCamera");
+        camera.transform.position = new Vector3(0, 0, -10);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraFollow>().Set("xMin", -5f).Set("xMax", 70f).Set("yMin", 0f).Set("yMax", 10f).targetToFollow = target ?? go;
+        camera.AddComponent<CameraEffects>();
+        return player;
+    }
+
+    static GameObject Pickup<T>(string name, string tag, float x, float y = -0.5f) where T : Component, new()
+    {
+        var go = Make(name, tag, x, y);
+        go.AddComponent<T>();
+        Box(go, trigger: true);
+        go.AddComponent<AudioSource>();
+        return go;
+    }
+
+    /// <summary>
+    /// One line from x -10 to 70, ground top at y -1: start point -2, egg 1, stars 3 and 4, big star 5,
+    /// puzzle piece 1 at 7, slugs 12 and 16 between stop zones 10 and 18, jumper 21, piece 2 at 24,
+    /// the one-way platform at 27 (top 2.25) with piece 3 on it, camera floor trigger 29, barrier 31,
+    /// water gap 32 to 35, moving platform 40 to 46 (top 1.25), boss entry 60.
+    /// </summary>
+    static void Level01()
+    {
+        var egg = Make("egg", x: 1, y: 3);
+        egg.AddComponent<introIth>();
+        egg.AddComponent<Animator>();
+        egg.AddComponent<Rigidbody2D>();
+        Box(egg);
+        Player(-4, false, egg);
+        Make("dialog", "DialogIntroITH");
+        Make("StartPoint", x: -2, y: -0.5f);
+        Ground("ground", 11, -2, 42, 2);
+        Ground("ground", 52.5f, -2, 35, 2);
+        var water = Make("water", "Water", 33.5f, -6);
+        Box(water, 3, 2, true);
+        water.AddComponent<AudioSource>();
+
+        Pickup<AnimateObject>("star", "Mana", 3);
+        Pickup<AnimateObject>("star", "Mana", 4);
+        Pickup<AnimateObject>("big star", "BigMana", 5);
+        Make("puzzle counter", "UIPuzzle", 8, 8);
+        foreach (var (n, x, y) in new[] { (1, 7f, -0.5f), (2, 24f, -0.5f), (3, 27f, 3f) })
+        {
+            Pickup<AnimatePuzzle>("puzzle" + n, "Puzzle" + n, x, y);
+            Make("puzzle slot" + n, "UIpuzzle" + n);
+            Make("puzzle" + n + "b", "Puzzle" + n + "b");
+        }
+        Box(Make("barrier", "Barrier", 31, 3), 1, 8);
+
+        Box(Make("stop zone 1", "StopZone1", 10, -0.5f), 1, 1, true);
+        Box(Make("stop zone 2", "StopZone2", 18, -0.5f), 1, 1, true);
+        foreach (var (name, x, left) in new[] { ("slug1", 12f, false), ("slug2", 16f, true) })
+        {
+            var slug = Make(name, x: x, y: -0.5f);
+            slug.AddComponent<enemy>().Set("monsterSpeed", 1f).Set("startToLeft", left);
+            slug.AddComponent<Rigidbody2D>().gravityScale = 0;
+            slug.AddComponent<Animator>();
+            slug.AddComponent<SpriteRenderer>();
+            slug.AddComponent<AudioSource>();
+            Box(Make(name + " body", "Babosa", x, -0.5f, slug), 1, 1, true);
+        }
+
+        var jumper = Make("jumper", x: 21, y: -0.5f);
+        jumper.AddComponent<Jumper>().Set("fuerzaY", 20f);
+        Box(jumper, 1, 1, true);
+        jumper.AddComponent<AudioSource>();
+        jumper.AddComponent<Animation>();
+
+        var oneWay = Make("one-way platform", x: 27, y: 0.625f);
+        var below = Box(oneWay, 3, 3.25f, true);
+        oneWay.AddComponent<CollisionTrigger>().Set("platformCollider", Ground("platform", 27, 2, 3, 0.5f, oneWay)).Set("platformTrigger", below);
+
+        var moving = Make("moving platform", x: 40, y: 1);
+        var plank = Ground("plank", 40, 1, 2, 0.5f, moving).gameObject;
+        Box(Make("ride", "MovingPlatform", 40, 1.7f, plank), 2, 1, true);
+        moving.AddComponent<PlatformMovement>().Set("speed", 2f).Set("childTransform", plank.transform)
+            .Set("transformB", Make("end", x: 46, y: 1, parent: moving).transform);
+
+        Box(Make("camera floor", x: 29, y: 1), 1, 6, true).gameObject.AddComponent<CameraSub>().Set("posy", 2f);
+        var entry = Make("boss entry", "Enterboss", 60, 0);
+        Box(entry, 1, 4, true);
+        entry.AddComponent<AudioSource>();
+        var handler = Make("level handler").AddComponent<LevelHandler>();
+        handler.fadeTime = 1;
+        handler.overlay = Make("overlay", parent: handler.gameObject).AddComponent<GUITexture>();
     }
 }

@@ -35,7 +35,7 @@ public class LevelHandler : MonoBehaviour {
 
 	public void ReloadLevel()
 	{
-		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+		StartCoroutine(FadeToBlack(() => SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex)));
 	}
 
 	IEnumerator FadeToClear()

@@ -525,7 +525,7 @@ public class Player : MonoBehaviour
                 gameover = true;
                 inBossStage = true;
                 gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
-                gameObject.GetComponent<Animator>().SetFloat("Speed", 0f);
+                gameObject.GetComponent<Animator>().SetFloat("speed", 0f);
                 myAnimator.SetBool("land", true);
                 jump = false;
                 Debug.Log("ITH DIES");
@@ -545,7 +545,9 @@ public class Player : MonoBehaviour
         // State is reset at once, before the wait and the reload.
         playerState.Reset();
 
-        yield return new WaitForSeconds(howmanyseconds);
+        // Real time: FixedUpdate has set timeScale to 0 after game over, so scaled time stands still.
+        yield return new WaitForSecondsRealtime(howmanyseconds);
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 
     }

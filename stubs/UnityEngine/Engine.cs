@@ -36,7 +36,9 @@ namespace UnityEngine
         /// <summary>Starts from an empty engine: no objects, scenes or keys, time at 0.</summary>
         public static void Reset()
         {
-            objects.Clear(); doomed.Clear(); scripts.Clear(); coroutines.Clear(); invokes.Clear(); scenes.Clear();
+            doomed.UnionWith(objects);
+            DestroyDoomed();
+            objects.Clear(); scripts.Clear(); coroutines.Clear(); invokes.Clear(); scenes.Clear();
             keys.Clear(); lastKeys.Clear(); Physics2D.Reset();
             time = realtime = fixedTime = 0; frame = 0; Time.timeScale = 1;
             pendingScene = SceneName = null; QuitRequested = false;
