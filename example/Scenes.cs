@@ -152,8 +152,8 @@ public static class Scenes
         Player(-4, false, egg);
         Make("dialog", "DialogIntroITH");
         Make("StartPoint", x: -2, y: -0.5f);
-        Ground("ground", 11, -2, 42, 2);
-        Ground("ground", 52.5f, -2, 35, 2);
+        Ground("ground", 11, -6, 42, 10);
+        Ground("ground", 52.5f, -6, 35, 10);
         var water = Make("water", "Water", 33.5f, -6);
         Box(water, 3, 2, true);
         water.AddComponent<AudioSource>();
