@@ -11,7 +11,7 @@ public static class Scenes
         foreach (var (name, build) in new (string, Action)[]
         {
             ("main_menu", MainMenu), ("controls", Controls), ("credits", Credits), ("intro_movie", IntroMovie),
-            ("level_01", Level01), ("level_boss", () => { }),
+            ("level_01", Level01), ("level_boss", LevelBoss),
         })
             Engine.AddScene(name, () => { Host.Buttons.Clear(); build(); });
     }
@@ -127,6 +127,13 @@ public static class Scenes
         return player;
     }
 
+    static void LevelHandler()
+    {
+        var handler = Make("level handler").AddComponent<LevelHandler>();
+        handler.fadeTime = 1;
+        handler.overlay = Make("overlay", parent: handler.gameObject).AddComponent<GUITexture>();
+    }
+
     static GameObject Pickup<T>(string name, string tag, float x, float y = -0.5f) where T : Component, new()
     {
         var go = Make(name, tag, x, y);
@@ -203,8 +210,84 @@ public static class Scenes
         var entry = Make("boss entry", "Enterboss", 60, 0);
         Box(entry, 1, 4, true);
         entry.AddComponent<AudioSource>();
-        var handler = Make("level handler").AddComponent<LevelHandler>();
-        handler.fadeTime = 1;
-        handler.overlay = Make("overlay", parent: handler.gameObject).AddComponent<GUITexture>();
+        LevelHandler();
+    }
+
+    static Animator Events(GameObject go, params (float, string)[] events)
+    {
+        var animator = go.AddComponent<Animator>();
+        animator.events.AddRange(events);
+        return animator;
+    }
+
+    /// <summary>
+    /// The arena: ground top at y -4.5 from x -13 to 23, the cave's ceiling at 14.5, walls at -12.5 and 22.5, stop zones at -11.5 and 21.5,
+    /// the player at -6, Elgar (3 by 3) at 12 with its front on its left, the five stalactites waiting at height 12.5.
+    /// </summary>
+    static void LevelBoss()
+    {
+        Player(-6, true).transform.position = new Vector3(-6, -4);
+        Ground("ground", 5, -9.5f, 36, 10);
+        Box(Make("ceiling", x: 5, y: 19.5f), 36, 10);
+        foreach (var x in new[] { -12.5f, 22.5f })
+        {
+            var wall = Make("wall", x: x, y: 10);
+            Box(wall, 1, 30);
+            Box(wall, 1.4f, 30, true);
+            wall.AddComponent<bossWalls>();
+            wall.AddComponent<AudioSource>();
+        }
+        foreach (var (name, x) in new[] { ("StopZone1", -11.5f), ("StopZone2", 21.5f) })
+        {
+            var zone = Make(name, name, x, -2);
+            Box(zone, 1, 6, true);
+            zone.AddComponent<AudioSource>();
+        }
+
+        var elgar = Make("elgar", "Elgar", 12, -3);
+        var boss = elgar.AddComponent<CharacterElgar>();
+        boss.bouncingMaterial = new PhysicsMaterial2D();
+        boss.stopBouncingMaterial = new PhysicsMaterial2D();
+        elgar.AddComponent<Rigidbody2D>().gravityScale = 2.25f;
+        elgar.AddComponent<Animator>();
+        Box(elgar, 3, 3);
+        var circle = elgar.AddComponent<CircleCollider2D>();
+        circle.radius = 1.5f;
+        circle.enabled = false;
+        elgar.AddComponent<AudioSource>();
+        elgar.AddComponent<SpriteRenderer>();
+        var top = Make("VulnerableTrigger", x: 12, y: -1.25f, parent: elgar);
+        Box(top, 2.5f, 0.5f, true);
+        top.AddComponent<ElgarVulnerableTrigger>();
+        top.AddComponent<RenderEffects>();
+        Box(Make("FrontCollider", "Enemy", 10.5f, -3, elgar), 0.6f, 2.5f, true);
+        Box(Make("BounceCollider", "Enemy", 12, -3, elgar), 3.2f, 3.2f, true);
+        Make("InitialPoint", x: 12, y: -3, parent: Make("ElgarColliders"));
+
+        foreach (var (n, x) in new[] { (1, -7f), (2, -1.5f), (3, 4.5f), (4, 11f), (5, 17.5f) })
+        {
+            var stalactite = Make("stalactite" + n, "Escalactita" + n, x, 12.5f);
+            stalactite.AddComponent<Rigidbody2D>().gravityScale = 0;
+            Box(stalactite, 1, 2, true);
+            stalactite.AddComponent<AudioSource>();
+            stalactite.AddComponent<ResetScalactitas>();
+        }
+
+        foreach (var tag in new[] { "SoundElgarShout", "SFXBossDamaged", "MusicBoss", "MusicBossKill", "MusicEnding", "MusicPreBoss" })
+            Sound(tag, tag).clip.length = 100;
+        GameObject.FindWithTag("MusicPreBoss").GetComponent<AudioSource>().Play();
+        Make("pre-boss intro", "PreBossIntro");
+        var canvas = Make("boss canvas", "ElgarCanvas");
+        canvas.AddComponent<CanvasGroup>();
+        Make("boss bar", "ElgarHPbar", parent: canvas).AddComponent<Image>();
+        Make("game over", "GameOver");
+        LevelHandler();
+
+        var ending = Make("post-boss dialog", "PostBossFight");
+        ending.AddComponent<GameOverWin>();
+        Events(ending, (1, "PlayEndingMusic"), (3, "StartEndingDialog"), (5, "ShowGameOver"));
+        var intro = Make("boss intro");
+        intro.AddComponent<StartBoss>().Set("skipIntro", false);
+        Events(intro, (4, "StartFight"));
     }
 }
