@@ -122,7 +122,7 @@ public class CharacterElgar : MonoBehaviour {
         hasBounced = false;
         hasStalactited = false;
 
-        bouncingTime = 0;
+        bouncingTime = Time.time;
 
         stalactitesCount = 0;
         chargesCount = 0;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -26,6 +27,13 @@ public abstract class EngineTest
     {
         Host.Start(scene);
         foreach (var command in commands) Host.Command(command);
+    }
+
+    /// <summary>Types `none` frame by frame until the condition holds, at most max frames; says whether it did.</summary>
+    protected static bool Until(Func<bool> done, int max = 2000)
+    {
+        for (int i = 0; i < max && !done(); i++) Host.Command("none");
+        return done();
     }
 
     protected static int Count(string name) => Engine.Objects.Count(g => g.name == name);

@@ -103,7 +103,7 @@ public class LevelTests : EngineTest
     public void SlugsHurtFromTheSideDieFromAboveAndWaterEndsTheGame()
     {
         StartAt(10.5f);
-        Host.Command("none 40");
+        Assert.True(Until(() => PlayerState.Instance.life < 1, 60));
         Assert.Equal(0.9f, PlayerState.Instance.life, 3);
         Assert.Contains("♪ SFXPlayerDamaged", Log.ToString());
         Assert.Equal(Color.red, Player.GetComponent<SpriteRenderer>().color);
