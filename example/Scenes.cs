@@ -113,8 +113,7 @@ public static class Scenes
 
         Make("life", "IthHpBar").AddComponent<Image>();
         Make("stars counter", "IthStars", -8, 8);
-        Make("pause sound", "PauseSound");
-        Make("particles", parent: GameObject.Find("pause sound")).AddComponent<ParticleSystem>();
+        Make("particles", parent: Make("pause sound", "PauseSound")).AddComponent<ParticleSystem>();
         foreach (var tag in new[] { "SFXPlayerDamaged", "SFXGameOver", "SoundLanding", "ManaItems", "BigManaItems", "EggItems" })
             Sound(tag, tag);
         Make("water effect", "WaterEffect").AddComponent<ParticleSystem>();
@@ -134,13 +133,12 @@ public static class Scenes
         handler.overlay = Make("overlay", parent: handler.gameObject).AddComponent<GUITexture>();
     }
 
-    static GameObject Pickup<T>(string name, string tag, float x, float y = -0.5f) where T : Component, new()
+    static void Pickup<T>(string name, string tag, float x, float y = -0.5f) where T : Component, new()
     {
         var go = Make(name, tag, x, y);
         go.AddComponent<T>();
         Box(go, trigger: true);
         go.AddComponent<AudioSource>();
-        return go;
     }
 
     /// <summary>
