@@ -163,7 +163,7 @@ public class BossTests : EngineTest
         Play("level_boss", "none 250");
         PlayerState.Instance.Damage(0.75f);
         Assert.True(Until(() => Log.ToString().Contains("♪ SFXGameOver")));
-        Assert.True(Until(() => Log.ToString().Split('\n').Length > 0 && Log.ToString().LastIndexOf("scene: level_boss") > Log.ToString().IndexOf("♪ SFXGameOver"), 200));
+        Assert.True(Until(() => Log.ToString().LastIndexOf("scene: level_boss") > Log.ToString().IndexOf("♪ SFXGameOver"), 200));
         Host.Command("none");
         Assert.True(Fight.bossBegin);
         Assert.Equal(1, Life);

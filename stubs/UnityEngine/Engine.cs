@@ -38,7 +38,7 @@ namespace UnityEngine
         {
             doomed.UnionWith(objects);
             DestroyDoomed();
-            objects.Clear(); scripts.Clear(); coroutines.Clear(); invokes.Clear(); scenes.Clear();
+            scenes.Clear();
             keys.Clear(); lastKeys.Clear(); Physics2D.Reset();
             time = realtime = fixedTime = 0; frame = 0; Time.timeScale = 1;
             pendingScene = SceneName = null; QuitRequested = false;

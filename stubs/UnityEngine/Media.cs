@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new();
         readonly Dictionary<string, float> floats = new();
-        readonly Dictionary<int, float> layerWeights = new();
         /// <summary>Timed animation events a scene gives: at each time, the method is called on this object's scripts.</summary>
         public readonly List<(float time, string method)> events = new();
         float clock;
@@ -22,7 +21,8 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => floats[name] = value;
         public void SetTrigger(string name) => bools[name] = true;
         public void ResetTrigger(string name) => bools[name] = false;
-        public void SetLayerWeight(int layer, float weight) => layerWeights[layer] = weight;
+        /// <summary>Nothing is animated here, so a layer's weight has nothing to act on.</summary>
+        public void SetLayerWeight(int layer, float weight) { }
         public void Stop() => stopped = true;
 
         internal void Advance()

@@ -24,7 +24,6 @@ namespace UnityEngine
         public static void Destroy(Object o)
         {
             if (o is GameObject go) Engine.doomed.Add(go);
-            else if (o is Component c) c.destroyed = true;
         }
         public static void DontDestroyOnLoad(Object o) => (o as GameObject ?? ((Component)o).gameObject).persistent = true;
         public static T FindObjectOfType<T>() where T : Component =>

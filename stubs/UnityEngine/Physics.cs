@@ -34,10 +34,9 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public PhysicsMaterial2D sharedMaterial;
-        public Vector2 offset;
         internal virtual Vector2 Size => new Vector2(1, 1);
-        internal Vector2 Min => (Vector2)transform.position + offset - Size * 0.5f;
-        internal Vector2 Max => (Vector2)transform.position + offset + Size * 0.5f;
+        internal Vector2 Min => (Vector2)transform.position - Size * 0.5f;
+        internal Vector2 Max => (Vector2)transform.position + Size * 0.5f;
         internal Rigidbody2D Body => GetComponentInParent<Rigidbody2D>();
         internal bool Working => enabled && !destroyed && gameObject.alive && gameObject.activeInHierarchy;
         internal bool Overlaps(Collider2D o) => Min.x < o.Max.x && o.Min.x < Max.x && Min.y < o.Max.y && o.Min.y < Max.y;
