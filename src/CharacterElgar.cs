@@ -300,6 +300,7 @@ public class CharacterElgar : MonoBehaviour {
 
             Camera.main.GetComponent<CameraEffects>().Shake(0.2f, 0.3f, 0.6f);
             col.GetComponent<AudioSource>().Play();
+            hasChangedDirection = false;
             ChangeDirection(0.1f);
 
             chargesCount++;
@@ -309,6 +310,7 @@ public class CharacterElgar : MonoBehaviour {
 
             Camera.main.GetComponent<CameraEffects>().Shake(0.2f, 0.3f, 0.6f);
             col.GetComponent<AudioSource>().Play();
+            hasChangedDirection = false;
             ChangeDirection(-0.1f);
 
             chargesCount++;
@@ -318,8 +320,8 @@ public class CharacterElgar : MonoBehaviour {
 
     //Update for stop
     private void ChangeDirection(float dir) {
-		// Only the first direction change per state takes effect, since the flag is cleared only
-		// in InitialiseElgarToState.
+		// Only the first call after the flag is cleared takes effect: UpdateDirection calls this every
+		// physics step, and a stop zone clears the flag to turn the boss around.
 		if (!hasChangedDirection) {
 			hasChangedDirection = true;
 
@@ -412,6 +414,8 @@ public class CharacterElgar : MonoBehaviour {
     //After all the scalactites fall increment the count
     void IncrementStalactitesCount() {
         stalactitesCount++;
+        // Below maxStalactites, the next physics step starts another fall.
+        hasStalactited = stalactitesCount >= maxStalactites;
     }
 
 }

@@ -82,6 +82,15 @@ public class BossTests : EngineTest
         Assert.True(Until(() => body.velocity.x != 0));
         Assert.True(Until(() => System.Array.TrueForAll(new[] { 1, 2, 3, 4, 5 }, n =>
             GameObject.FindWithTag("Escalactita" + n).transform.position.y == 12.5f && GameObject.FindWithTag("Escalactita" + n).GetComponent<Rigidbody2D>().gravityScale == 0)));
+
+        Play("level_boss");
+        Log.GetStringBuilder().Clear();
+        Fight.maxCharges = 10;
+        Fight.maxStalactites = 2;
+        Assert.True(Until(() => Log.ToString().Contains("♪ StopZone2")));
+        Fight.maxCharges = 1;
+        Assert.True(Until(() => Log.ToString().Contains("Changing state to Charge")));
+        Assert.Equal(2, Log.ToString().Split("♪ SoundElgarShout").Length - 1);
     }
 
     [Fact]
