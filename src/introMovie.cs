@@ -36,11 +36,13 @@ public class introMovie : MonoBehaviour {
                 // isPlaying false.
                 manualpause = true;
                 movie.Pause();
+                audio.Pause();
             }
             else if (Input.GetKeyDown(KeyCode.Space) && !movie.isPlaying)
             {
                 manualpause = false;
                 movie.Play();
+                audio.UnPause();
             }
 
             // The movie ended on its own, so level one loads.

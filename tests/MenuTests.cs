@@ -51,12 +51,16 @@ public class MenuTests : EngineTest
     [Fact]
     public void IntroMoviePausesResumesSkipsAndEnds()
     {
-        Play("main_menu", "click play", "none 10", "space", "none 300");
+        Play("main_menu", "click play", "none 10", "space");
+        var audio = Object.FindObjectOfType<introMovie>().audio;
+        Assert.False(audio.isPlaying);
+        Host.Command("none 300");
         Assert.Contains("♪ movie", Log.ToString());
         Assert.Equal("intro_movie", Engine.SceneName);
         Host.Command("space");
         Host.Command("none 10");
         Assert.Equal("intro_movie", Engine.SceneName);
+        Assert.True(audio.isPlaying);
         Host.Command("escape");
         Assert.Equal("level_01", Engine.SceneName);
         Play("intro_movie", "none 239");

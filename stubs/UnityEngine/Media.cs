@@ -47,19 +47,36 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        bool playing;
-        double started;
+        bool playing, paused;
+        double started, played;
 
-        public bool isPlaying => playing && clip != null && Engine.realtime - started < clip.length;
+        public bool isPlaying => playing && clip != null && played + Engine.realtime - started < clip.length;
         public void Play()
         {
             Engine.Print("♪ " + name);
             playing = true;
+            paused = false;
             started = Engine.realtime;
+            played = 0;
         }
         public void PlayOneShot(AudioClip oneShot) => Engine.Print("♪ " + name);
-        public void Stop() => playing = false;
-        public void Pause() => playing = false;
+        public void Stop() => playing = paused = false;
+        public void Pause()
+        {
+            if (playing)
+            {
+                played += Engine.realtime - started;
+                paused = true;
+            }
+            playing = false;
+        }
+        public void UnPause()
+        {
+            if (!paused) return;
+            paused = false;
+            playing = true;
+            started = Engine.realtime;
+        }
     }
 
     public class ParticleSystem : Component
