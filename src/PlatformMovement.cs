@@ -36,9 +36,9 @@ public class PlatformMovement : MonoBehaviour
         if (incolision)
         {
             Debug.Log("incolision");
-            // Detaches the player once its x leaves posA.x..posB.x; this range test needs posA.x
+            // Detaches the player once its x leaves the ends' range in world space; this range test needs posA.x
             // to be the smaller value.
-            if(player.transform.position.x < posA.x || player.transform.position.x > posB.x)
+            if(player.transform.position.x < childTransform.parent.TransformPoint(posA).x || player.transform.position.x > childTransform.parent.TransformPoint(posB).x)
             {
                 Debug.Log("delete colision");
                 player.transform.SetParent(null);

@@ -136,6 +136,8 @@ namespace UnityEngine
             position = world;
         }
 
+        public Vector3 TransformPoint(Vector3 point) => position + point;
+
         public Transform FindChild(string childName) => children.FirstOrDefault(c => c.gameObject.name == childName);
     }
 
