@@ -15,8 +15,10 @@ public class fading : MonoBehaviour
 	
 	void OnGUI()
 	{
-		// At fadeSpeed 0.8 a full fade takes 1 / 0.8 = 1.25 seconds.
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;
+		// At fadeSpeed 0.8 a full fade takes 1 / 0.8 = 1.25 seconds; OnGUI runs for several events
+		// a frame, so alpha steps only on the repaint.
+		if (Event.current.type == EventType.Repaint)
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;
 		alpha = Mathf.Clamp01(alpha);
 
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);		

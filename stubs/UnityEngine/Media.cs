@@ -143,6 +143,15 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
+    public enum EventType { Repaint }
+
+    /// <summary>The stand-in sends OnGUI once a frame, as the repaint.</summary>
+    public class Event
+    {
+        public static readonly Event current = new Event();
+        public EventType type = EventType.Repaint;
+    }
+
     public class GUITexture : Behaviour
     {
         public Color color = Color.white;
