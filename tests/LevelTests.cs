@@ -155,12 +155,9 @@ public class LevelTests : EngineTest
         Host.Command("space");
         Host.Command("none 90");
         Assert.Equal(2.75f, Player.transform.position.y, 2);
-        var slug2 = GameObject.Find("slug2").transform;
-        var home = slug2.position;
-        slug2.position = new Vector3(21, -0.5f);
+        GameObject.Find("slug2").transform.position = new Vector3(21, -0.5f);
         Host.Command("none 5");
         Assert.Equal(2.75f, Player.transform.position.y, 2);
-        slug2.position = home;
 
         Player.transform.position = new Vector3(21, 1);
         Host.Command("none 20");

@@ -47,7 +47,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        bool playing, paused;
+        bool playing;
         double started, played;
 
         public bool isPlaying => playing && clip != null && played + Engine.realtime - started < clip.length;
@@ -55,25 +55,18 @@ namespace UnityEngine
         {
             Engine.Print("♪ " + name);
             playing = true;
-            paused = false;
             started = Engine.realtime;
             played = 0;
         }
         public void PlayOneShot(AudioClip oneShot) => Engine.Print("♪ " + name);
-        public void Stop() => playing = paused = false;
+        public void Stop() => playing = false;
         public void Pause()
         {
-            if (playing)
-            {
-                played += Engine.realtime - started;
-                paused = true;
-            }
+            if (playing) played += Engine.realtime - started;
             playing = false;
         }
         public void UnPause()
         {
-            if (!paused) return;
-            paused = false;
             playing = true;
             started = Engine.realtime;
         }
