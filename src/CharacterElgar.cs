@@ -264,7 +264,6 @@ public class CharacterElgar : MonoBehaviour {
 			frontColliderTrigger.SetActive(true);
 		}
 
-		float h = Input.GetAxis ("Horizontal");
 
 
 		//Velocity to move, accelerating the Elgar

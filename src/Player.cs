@@ -101,7 +101,6 @@ public class Player : MonoBehaviour
     private void Start()
     {
         gameover = false;
-        GameObject player = GameObject.FindGameObjectWithTag("Player");
         effects = GetComponent<RenderEffects>();
         puzzlecount = 0;
         // Captured once so the speed bonus from mana is added to a fixed base each physics step
@@ -112,8 +111,6 @@ public class Player : MonoBehaviour
         sfxGameOver = GameObject.FindGameObjectWithTag("SFXGameOver").GetComponent<AudioSource>();
         content = GameObject.FindGameObjectWithTag("IthHpBar").GetComponent<Image>();
 
-        var emission = ps.emission;
-        emission = ps.emission;
         controlEnabled = true;
         countEgg = 0;
         StartCoroutine(SetCountText(0f));

@@ -17,7 +17,7 @@ public class introMovie : MonoBehaviour {
         waitload = false;
 		manualpause = false;
 		skiptext = GameObject.FindGameObjectWithTag ("SkipText");
-		GetComponent<RawImage>().texture = movie as Texture;
+		GetComponent<RawImage>().texture = movie;
 		audio = GetComponent<AudioSource>();
 		audio.clip = movie.audioClip;
 		movie.Play ();
