@@ -5,24 +5,24 @@ using System.Collections;
 /// Same flight as the star, but toward the puzzle counter and without a sound.
 /// </summary>
 public class AnimatePuzzle : MonoBehaviour {
-	private Vector3 starpos;
+	private Vector3 puzzlepos;
 
 	void Start () {
-		starpos = GameObject.FindGameObjectWithTag ("UIPuzzle").transform.position;
+		puzzlepos = GameObject.FindGameObjectWithTag ("UIPuzzle").transform.position;
 	}
 
 	void Update () {
 
 		if (!gameObject.GetComponent<BoxCollider2D> ().enabled) {
-			starpos = GameObject.FindGameObjectWithTag ("UIPuzzle").transform.position;
-			gameObject.transform.position = Vector3.Lerp (gameObject.transform.position, starpos, Time.deltaTime * 5);
+			puzzlepos = GameObject.FindGameObjectWithTag ("UIPuzzle").transform.position;
+			gameObject.transform.position = Vector3.Lerp (gameObject.transform.position, puzzlepos, Time.deltaTime * 5);
 			// Started every frame while the collider is off; the first coroutine to finish
 			// destroys the object.
-			StartCoroutine (destroyStar (0.55f));
+			StartCoroutine (destroyPuzzle (0.55f));
 		}
 	}
 
-	private IEnumerator destroyStar(float howmanyseconds){
+	private IEnumerator destroyPuzzle(float howmanyseconds){
 		yield return new WaitForSeconds(howmanyseconds);
 		Destroy (this.gameObject);
 	}
