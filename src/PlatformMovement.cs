@@ -36,8 +36,8 @@ public class PlatformMovement : MonoBehaviour
         if (incolision)
         {
             Debug.Log("incolision");
-            // Detaches the player once its x leaves the ends' range in world space; this range test needs posA.x
-            // to be the smaller value.
+            // Detaches the player once its x leaves the ends' range in world space; this range test
+            // needs posA.x to be the smaller value.
             if(player.transform.position.x < childTransform.parent.TransformPoint(posA).x || player.transform.position.x > childTransform.parent.TransformPoint(posB).x)
             {
                 Debug.Log("delete colision");
